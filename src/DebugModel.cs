@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using Elements;
 using Elements.Geometry;
 using System.Linq;
@@ -61,10 +62,11 @@ namespace ArchSitePlan.DebugModel
 
         public static void OpenAsGlb(string path = defaultPath)
         {
-            if (!_executingScript)
+            if (_executingScript)
             {
                 return;
             }
+            Process.Start(new ProcessStartInfo(SaveAsGlb(path)) { UseShellExecute = true });
         }
 
 
