@@ -23,8 +23,7 @@ namespace Elements.Serialization.glTF
             foreach (var element in model.Elements)
             {
                 var node = root.CreateNode(element.Name ?? element.GetType().Name);
-                var geometric = element as GeometricElement;
-                if (geometric != null)
+                if (element is GeometricElement geometric)
                 {
                     node.LocalMatrix = ToMatrix(geometric.Transform);
                 }
