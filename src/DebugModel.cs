@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using Elements;
 using Elements.Geometry;
 using System.Linq;
@@ -40,6 +41,12 @@ namespace ArchSitePlan.DebugModel
 
         public static string SaveAsGlb(string path = defaultPath)
         {
+            // The default "%temp%" names the system's temp folder, where the model is then written as
+            // DEBUGMODEL.glb.
+            if (path == defaultPath)
+            {
+                path = Path.Combine(Path.GetTempPath(), nameof(DEBUGMODEL));
+            }
             // The extension is always appended, so a path that already ends in ".glb" is written
             // as "x.glb.glb".
             path += glbExtension;
@@ -112,7 +119,14 @@ namespace ArchSitePlan.DebugModel
 
         public static List<Element> Debug(this IEnumerable<Mass> masses, Material material = null, double zMovt = 0)
         {
-            return masses.Select(x => Debug(x, material)).ToList();
+            var copies = masses.Select(x => Debug(x, material)).ToList();
+            if (!zMovt.ApproximatelyEquals(0))
+            {
+                // As for an extrude, each copy is raised by zMovt in world Z after its own transform. The
+                // caller's masses keep theirs.
+                copies.ForEach(c => ((Mass)c).Transform = ((Mass)c).Transform.Concatenated(new Transform(new Vector3(0, 0, zMovt), 0)));
+            }
+            return copies;
         }
 
         public static void Debug(this Polygon p, Material material = null)
@@ -333,8 +347,8 @@ namespace ArchSitePlan.DebugModel
         static double GetParameterAt(this Domain1d domain, double position)
         {
             // Gives 0 at Min and 1 at Min + Length. For example, with Min 2 and Length 4, a
-            // position of 3 gives 0.25.
-            double t = (position - domain.Min) / domain.Length;
+            // position of 3 gives 0.25. A domain of no length, as when every value is equal, gives 0.
+            double t = domain.Length == 0 ? 0 : (position - domain.Min) / domain.Length;
             return t;
         }
 

@@ -207,12 +207,13 @@ public class DebugModelTests
     {
         new Vector3(1, 1).Debug(DebugMaterials.Red);
         var elements = new List<Element> { new ModelPoints(new List<Vector3> { new Vector3(0, 0) }), new ModelCurve(Square(1)) };
-        File.Delete("%temp%.glb");
+        var saved = Path.Combine(Path.GetTempPath(), "DEBUGMODEL.glb");
+        File.Delete(saved);
 
         elements.OpenAsGlb();
 
         Assert.Equal(elements, Added);
-        Assert.Equal("glTF", File.ReadAllText("%temp%.glb").Substring(0, 4));
+        Assert.Equal("glTF", File.ReadAllText(saved).Substring(0, 4));
     }
 
     [Fact]
