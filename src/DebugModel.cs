@@ -260,15 +260,15 @@ namespace ArchSitePlan.DebugModel
         {
             // X, Y and Z are shown in red, green and blue. The square passes length / 3 as a
             // half-size, so a length of 0.5 gives a square about 0.33 wide.
-            Line newZline = new Line(plane.Origin, plane.XAxis, length);
-            Line normalLine = new Line(plane.Origin, plane.YAxis, length);
-            Line oldZline = new Line(plane.Origin, plane.ZAxis, length);
+            Line xLine = new Line(plane.Origin, plane.XAxis, length);
+            Line yLine = new Line(plane.Origin, plane.YAxis, length);
+            Line zLine = new Line(plane.Origin, plane.ZAxis, length);
 
             ((BoundedCurve)HyparExtensions.CreateRectangle(plane, length / 3, length / 3)).Debug(colour);
 
-            ((BoundedCurve)newZline).Debug(DebugMaterials.Red);
-            ((BoundedCurve)normalLine).Debug(DebugMaterials.Green);
-            ((BoundedCurve)oldZline).Debug(DebugMaterials.Blue);
+            xLine.Debug(DebugMaterials.Red);
+            yLine.Debug(DebugMaterials.Green);
+            zLine.Debug(DebugMaterials.Blue);
         }
 
         public static void Debug(this Elements.Geometry.Mesh hyparMesh, Material material = null)
