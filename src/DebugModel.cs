@@ -317,8 +317,8 @@ namespace ArchSitePlan.DebugModel
 
             var color1 = DebugMaterials.Red;
             var color2 = DebugMaterials.Blue;
-            var minDomain = new Domain1d(color1.Color.Red, color2.Color.Red);
-            var maxDomain = new Domain1d(color1.Color.Green, color2.Color.Green);
+            var redDomain = new Domain1d(color1.Color.Red, color2.Color.Red);
+            var greenDomain = new Domain1d(color1.Color.Green, color2.Color.Green);
             var blueDomain = new Domain1d(color1.Color.Blue, color2.Color.Blue);
 
             // Max and Min are passed in that order, which sets which end of the value range lines
@@ -327,8 +327,8 @@ namespace ArchSitePlan.DebugModel
 
             foreach (var p in field)
             {
-                var r = RemapToOtherDomain(parameterDomain, minDomain, p.value);
-                var g = RemapToOtherDomain(parameterDomain, maxDomain, p.value);
+                var r = RemapToOtherDomain(parameterDomain, redDomain, p.value);
+                var g = RemapToOtherDomain(parameterDomain, greenDomain, p.value);
                 var b = RemapToOtherDomain(parameterDomain, blueDomain, p.value);
 
                 // Each point gets its own unnamed, fully opaque material.
