@@ -102,12 +102,10 @@ namespace ArchSitePlan.DebugModel
 
         public static Element Debug(this Mass mass, Material material = null)
         {
-            Mass massToBeCopied = mass;
-
             // Copying lets a replacement material be set without changing the caller's mass. The
             // Id is kept, so the copy and the original share an identity.
-            Mass copiedMass = new Mass(massToBeCopied.Profile, massToBeCopied.Height, massToBeCopied.Material, massToBeCopied.Transform,
-                massToBeCopied.Representation, massToBeCopied.IsElementDefinition, massToBeCopied.Id, massToBeCopied.Name);
+            Mass copiedMass = new Mass(mass.Profile, mass.Height, mass.Material, mass.Transform,
+                mass.Representation, mass.IsElementDefinition, mass.Id, mass.Name);
 
             if (material != null)
             {
@@ -133,8 +131,7 @@ namespace ArchSitePlan.DebugModel
         {
             // Unlike the curve overload, this one adds the element to the model and returns
             // nothing.
-            ModelCurve mC = new ModelCurve(p, material);
-            _hyparModel.AddElement(mC);
+            _hyparModel.AddElement(new ModelCurve(p, material));
         }
 
         public static void Debug(this IEnumerable<Polygon> polygonList, Material material = null)
@@ -175,10 +172,9 @@ namespace ArchSitePlan.DebugModel
             facingDirection = facingDirection ?? Vector3.ZAxis;
             lineDirection = lineDirection ?? Vector3.XAxis;
             // The text element is only returned and is not added to the shared model.
-            var mt = new ModelText(
+            return new ModelText(
                     new List<(Vector3, Vector3, Vector3, string, Color?)>() { (location, facingDirection.Value, lineDirection.Value, text, color) },
                 fontSize);
-            return mt;
         }
 
         public static void DebugAsPolygons(this IEnumerable<Circle> circleList, Material material = null, double zMovt = 0)
@@ -230,15 +226,13 @@ namespace ArchSitePlan.DebugModel
                 // placementPoints.
                 textVals.Add((placementPoints[i], Vector3.ZAxis, Vector3.XAxis, text[i], color));
             }
-            var mt = new ModelText(textVals, FontSize.PT60, 10);
-            _hyparModel.AddElement(mt);
+            _hyparModel.AddElement(new ModelText(textVals, FontSize.PT60, 10));
         }
 
 
         public static void Debug(this Vector3 point, Material material = null)
         {
-            ModelPoints mP = new ModelPoints(new List<Vector3> { point }, material);
-            _hyparModel.AddElement(mP);
+            _hyparModel.AddElement(new ModelPoints(new List<Vector3> { point }, material));
         }
 
         public static void Debug(this IEnumerable<Vector3> points, Material material = null)
@@ -339,17 +333,14 @@ namespace ArchSitePlan.DebugModel
 
         static double RemapToOtherDomain(this Domain1d domain1, Domain1d domain2, double numberOnDom1)
         {
-            var parAtNum = domain1.GetParameterAt(numberOnDom1);
-            var dom2Num = domain2.GetNumberAt(parAtNum);
-            return dom2Num;
+            return domain2.GetNumberAt(domain1.GetParameterAt(numberOnDom1));
         }
 
         static double GetParameterAt(this Domain1d domain, double position)
         {
             // Gives 0 at Min and 1 at Min + Length. For example, with Min 2 and Length 4, a
             // position of 3 gives 0.25. A domain of no length, as when every value is equal, gives 0.
-            double t = domain.Length == 0 ? 0 : (position - domain.Min) / domain.Length;
-            return t;
+            return domain.Length == 0 ? 0 : (position - domain.Min) / domain.Length;
         }
 
         static double GetNumberAt(this Domain1d domain, double parameter)
