@@ -144,10 +144,10 @@ namespace ArchSitePlan.DebugModel
             // The curve is always transformed, even when zMovt is 0. The result is cast back to
             // BoundedCurve before it is wrapped.
             crv = crv.Transformed(new Transform(new Vector3(0,0, zMovt), 0)) as BoundedCurve;
-                ModelCurve mC = new ModelCurve(crv, material);
-                // The element is added to the shared model as well as returned, so adding the
-                // returned element again elsewhere duplicates it.
-                _hyparModel.AddElement(mC, true);
+            ModelCurve mC = new ModelCurve(crv, material);
+            // The element is added to the shared model as well as returned, so adding the
+            // returned element again elsewhere duplicates it.
+            _hyparModel.AddElement(mC, true);
             return mC;
         }
 
